@@ -28,10 +28,9 @@ public class Carro : MonoBehaviour
                 pedidos.Add(pedidosGameObj.GetComponent<Pedidos>().real_itens[i]);
                 GameObject itemAux;
                 itemAux = Instantiate(pedidos[pedidos.Count-1]);
-                // A new slot is used for each delivery, so more deliveries than slots will index
-                // past the end of slots.
-                itemAux.transform.localPosition = slots[pedidos.Count-1].transform.localPosition;
-                itemAux.transform.parent = slots[pedidos.Count-1].transform;
+                // A new slot is used for each delivery; past the last slot it wraps round to the first.
+                itemAux.transform.localPosition = slots[(pedidos.Count-1) % slots.Length].transform.localPosition;
+                itemAux.transform.parent = slots[(pedidos.Count-1) % slots.Length].transform;
                 itemAux.transform.localScale = new Vector2(1,1);
                 itemAux.transform.localPosition = new Vector2(0,0);
                 break;

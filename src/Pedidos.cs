@@ -73,10 +73,11 @@ public class Pedidos : MonoBehaviour
             controlInteraction = false;
         }
 
-        // After 240 seconds the end canvas shows the score every frame.
+        // After 240 seconds the end canvas shows the score every frame, and the score is saved for the menu.
         if (currentTime > 240){
             canvas.SetActive(true);
             txt2.text = pontos.ToString();
+            playerPrefs.GetComponent<SetUpPlayerPrefs>().ScorePlayer(pontos);
         }
     }
 

@@ -9,6 +9,7 @@ public class SetUpPlayerPrefs : MonoBehaviour {
     void Start() {
         // Reads the saved score; 0 if none is stored.
         score = PlayerPrefs.GetInt("Score");
+        txt.text = score.ToString();
     }
 
     public void ScorePlayer(int pontos){
