@@ -24,7 +24,6 @@ namespace UnityEngine
             Time.fixedTime = 0;
             Input.axes.Clear();
             PlayerPrefs.values.Clear();
-            Random.InitState(Environment.TickCount);
         }
 
         // One frame of one fixed step: Start once for new behaviours, then Update, then due coroutines.
