@@ -14,6 +14,7 @@ public class Pedidos : MonoBehaviour
     public TextMeshPro txt;
     public TextMeshProUGUI txt2;
     private int valor;
+    private int initTime;
 
     public int currentTime;
     public int pontos;
@@ -27,21 +28,23 @@ public class Pedidos : MonoBehaviour
     void Start()
     {
       source = GetComponent<AudioSource>();
+      initTime = (int) Time.fixedTime;
       PedidosRandom();
     }
 
     // Update is called once per frame
     void Update()
     {
-        // Whole seconds since start; every check below fires only during the one second where the
-        // value is exactly equal.
-        currentTime = (int) Time.fixedTime;
+        // Whole seconds since the scene started; every check below fires only during the one second
+        // where the value is exactly equal.
+        currentTime = (int) Time.fixedTime - initTime;
         if (currentTime == 1000 && !state){
             state = true;
             for (int i = 0; i < real_itens.Count; i++)
             {
                 real_itens[i].SetActive(false);
             }
+            real_itens.Clear();
             PedidosRandom();
           }
 

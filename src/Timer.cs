@@ -11,6 +11,12 @@ public class Timer : MonoBehaviour
     bool state;
     public bool endGame;
 
+    void Start()
+    {
+        // The count starts when the scene does, not when the game was launched.
+        initTime = (int) Time.fixedTime;
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -230,21 +230,25 @@ public class JogoTest
     public void Carro_VemEVaiNosHorarios()
     {
         C("clicar");
+        float inicio = Time.fixedTime;
         var anim = G("Carro").GetComponent<Animator>();
         var mudancas = new List<(float, int)>();
-        for (int estado = 0; Time.fixedTime < 240;)
+        for (int estado = 0; Time.fixedTime - inicio < 240;)
             if (C("esperar 1") != null && anim.GetInteger("state") != estado)
-                mudancas.Add((Time.fixedTime, estado = anim.GetInteger("state")));
+                mudancas.Add((Time.fixedTime - inicio, estado = anim.GetInteger("state")));
         Assert.Equal(new[] { (20f, 1), (80f, 2), (100f, 1), (140f, 2), (160f, 1), (190f, 2), (210f, 1), (235f, 2) }, mudancas);
     }
 
     [Fact]
     public void Relogio_ContaDeQuatroMinutosAteZero()
     {
+        // Five minutes on the menu first: the count starts with the game scene.
+        C("esperar 300");
         C("clicar");
         var relogio = G("Timer").GetComponent<Timer>();
-        Assert.Equal("04:58", relogio.time.text);
-        C("esperar 58");
+        C("esperar 1");
+        Assert.Equal("04:59", relogio.time.text);
+        C("esperar 59");
         Assert.Equal("03:00", relogio.time.text);
         C("esperar 1");
         Assert.Equal("03:59", relogio.time.text);
@@ -260,10 +264,13 @@ public class JogoTest
         C("clicar");
         Colher("Tomate");
         C("tocar Carro");
-        C("esperar 210");
+        C("esperar 212");
         Assert.Null(G("Fim"));
         Assert.EndsWith("fim: pontos 1", C("esperar 1"));
         Assert.Equal(1, PlayerPrefs.GetInt("Score"));
         Assert.Equal("menu: recorde 1", C("clicar"));
+        // A second game runs its own four minutes.
+        C("clicar");
+        Assert.Null(G("Fim"));
     }
 }
